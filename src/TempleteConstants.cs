@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class TempleteConstants
+{
+    public static bool CheckGameCenterActivationAtLaunch = true;
+	
+}

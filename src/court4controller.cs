@@ -1,0 +1,519 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+using MiniJSON;
+
+public class Court4Controller : MonoBehaviour
+{
+    public GameObject _ball1;
+    public GameObject _ball2;
+	public GameObject _ball3;
+	public GameObject _ball4;
+	public GameObject _extraBall;
+
+    public GameObject[] _userFacebook;
+    public UILabel _userFacebookScore;
+    public UILabel _userFacebookRank;
+    public UITexture _userFacebookImage;
+
+    public UILabel _user1FacebookScore;
+    public UILabel _user1FacebookRank;
+    public UITexture _user1FacebookImage;
+
+    public UILabel _user2FacebookScore;
+    public UILabel _user2FacebookRank;
+    public UITexture _user2FacebookImage;
+
+    public UILabel _user3FacebookScore;
+    public UILabel _user3FacebookRank;
+    public UITexture _user3FacebookImage;
+
+    public UILabel _user4FacebookScore;
+    public UILabel _user4FacebookRank;
+    public UITexture _user4FacebookImage;
+
+    public UILabel _user5FacebookScore;
+    public UILabel _user5FacebookRank;
+    public UITexture _user5FacebookImage;
+
+    public UILabel _labelScore;
+	public UILabel _labelHighScore;
+	public GameObject _goalPost;
+
+	private Vector3 _initialBallPosition;
+    private Quaternion _initialBallQuaternion;
+	private int _score;
+	private int _highScore;
+	private int _lives = 3;
+	private bool _isGoalPostAtBack;
+	private float rimStartPositionZ = -12.0f;
+
+	public UIPanel _backPanel;
+	public UIPanel _scorePanel;
+	public UIPanel _resultPanel;
+	public UILabel _labelResultScore;
+	public UILabel _labelResultHighScore;
+	public UIButton _leaderboardButton;
+
+	public SoundControllerScript _soundController;
+
+	public delegate void GameStartedDelegate();
+	public static event GameStartedDelegate GameStartedEvent;
+
+	public UITexture _live4, _live3, _live2, _live1;
+
+	void OnEnable()
+	{
+		CollisionScript.BallLandedListener += HandleBallLandedListener;
+	}
+
+	void OnDisable()
+	{
+		CollisionScript.BallLandedListener -= HandleBallLandedListener;
+	}
+		
+	// Use this for initialization
+	void Start()
+	{
+		AdsController.ShowBannerAd ();
+
+		if (GameStartedEvent != null)
+		{
+			GameStartedEvent();
+		}
+		string loadedLevelName = Application.loadedLevelName;
+		char levelLastChar = loadedLevelName[loadedLevelName.Length - 1];
+		string currentLevel = levelLastChar.ToString();
+
+		_highScore = Utils.GetHighScore(currentLevel);
+
+		_labelScore.text = _score.ToString();
+		_labelHighScore.text = _highScore.ToString();
+
+		//Since we have 1 initial ball, so disabling extra 1 ball from here
+		if (Utils.GetGameIsUpgraded ()) 
+		{
+			_lives = 4;
+			_live4.enabled = true;
+			_ball3.SetActive (false);
+			_ball4.SetActive(true);
+			_initialBallPosition = _ball4.transform.localPosition;
+			_initialBallQuaternion = _ball4.transform.localRotation;
+		} 
+		else 
+		{
+			_initialBallPosition = _ball3.transform.position;
+			_initialBallQuaternion = _ball3.transform.rotation;
+		}
+
+		MoveRimForward();
+	}
+
+	private void Update()
+	{
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			GotoMainMenu();
+		}
+	}
+
+	private void HandleBallLandedListener(bool isGoal)
+	{
+		if (isGoal)
+		{
+			if (_isGoalPostAtBack)
+			{
+				_score += 3;
+			}
+			else
+			{
+				_score += 2;
+			}
+			_labelScore.text = _score.ToString();
+
+			switch (_lives) {
+			case 4:
+				GameObject temp00 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
+				temp00.SetActive (true);
+				temp00.GetComponent<Rigidbody> ().isKinematic = true;
+				break;
+			case 3:
+				GameObject temp0 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
+				temp0.SetActive (true);
+				temp0.GetComponent<Rigidbody> ().isKinematic = true;
+				break;
+			case 2:
+				GameObject temp1 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
+				temp1.SetActive (true);
+				temp1.GetComponent<Rigidbody> ().isKinematic = true;
+				break;
+
+			case 1:
+				GameObject temp2 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
+				temp2.SetActive (true);
+				temp2.GetComponent<Rigidbody> ().isKinematic = true;
+				break;
+
+			case 0:
+				GameObject temp3 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
+				temp3.SetActive (true);
+				temp3.GetComponent<Rigidbody> ().isKinematic = true;
+				break;
+			}
+		}
+		else
+		{
+			_lives--;
+			//Turn off live light
+			switch (_lives) {
+			case 3:
+				Utils.GetTweenAlphaOfTexture (_live4).PlayReverse ();
+				//Replace main ball
+				_ball3.gameObject.SetActive (true);
+				break;
+
+			case 2:
+				Utils.GetTweenAlphaOfTexture (_live3).PlayReverse();
+				//Replace main ball
+				_ball2.gameObject.SetActive(true);
+				break;
+
+			case 1:
+				Utils.GetTweenAlphaOfTexture(_live2).PlayReverse();
+				//Replace main ball
+				_ball1.gameObject.SetActive(true);
+				break;
+
+			case 0:
+				Utils.GetTweenAlphaOfTexture(_live1).PlayReverse();
+				print("Gameover");
+
+				//Show interstitialAd
+				AdsController.ShowInterstitialAd ();
+				//Also Hide BannerAd
+				AdsController.HideBannerAd ();
+
+				if (FB.IsLoggedIn) {
+					_userFacebook [0].SetActive (true);
+					StartCoroutine (UpdateScore (PlayerPrefs.GetString ("facebookId"), _score.ToString ()));
+				}
+
+				//Play game over sound
+				_soundController.PlaySoundGameOver();
+
+				if (_score >= 50 && _score < 100)
+				{
+					TempleteUtilityLeaderboardsAndAchievements.SetAchievemet (Constants.Achievements [0], 100.0f);
+				}
+				if (_score >= 100)
+				{
+					TempleteUtilityLeaderboardsAndAchievements.SetAchievemet (Constants.Achievements [1], 100.0f);
+				}
+				if (_score >= 140)
+				{
+					TempleteUtilityLeaderboardsAndAchievements.SetAchievemet (Constants.Achievements [5], 100.0f);
+				}
+
+				TempleteUtilityLeaderboardsAndAchievements.PostScoreToLeaderboards (_score, Constants.Leaderboards [3]);
+
+				_resultPanel.alpha = 0.0f;
+				if (_score > _highScore)
+				{
+					string loadedLevelName = Application.loadedLevelName;
+					char levelLastChar = loadedLevelName[loadedLevelName.Length - 1];
+					string currentLevel = levelLastChar.ToString();
+
+					Utils.SetHighScore(_score, currentLevel);
+					_labelHighScore.text = _score.ToString();
+					_highScore = _score;
+					_soundController.PlaySoundHighScore();
+				}
+				_backPanel.alpha = 0.0f;
+				_scorePanel.alpha = 0.0f;
+				Utils.GetTweenAlphaOfPanel(_resultPanel).enabled = true;
+				Utils.GetTweenAlphaOfPanel(_resultPanel).PlayForward();
+				
+				_labelResultScore.text = "SCORE: " + _score.ToString();
+				_labelResultHighScore.text = "HIGHSCORE: " + _highScore.ToString();
+				break;
+			}
+		}
+	}
+
+	void MoveRimForward()
+	{
+		_isGoalPostAtBack = true;
+		iTween.MoveTo(_goalPost, iTween.Hash ("time", 10.0f, "delay", 10.0f, "z", 32, "easetype", "linear",
+		                                      "onstarttarget", this.gameObject, "onstart", "TurnOffGoalPostBackCheck",
+		                                      "oncompletetarget", this.gameObject, "oncomplete", "MoveRimBackward"));
+	}
+
+	void MoveRimBackward()
+	{
+		iTween.MoveTo(_goalPost, iTween.Hash ("time", 10.0f, "delay", 10.0f, "z", rimStartPositionZ, "easetype", "linear",
+		                                      "oncompletetarget", this.gameObject, "oncomplete", "MoveRimForward"));
+	}
+
+	void TurnOffGoalPostBackCheck()
+	{
+		_isGoalPostAtBack = false;
+	}
+
+	public void PlayAgain()
+	{
+		//Stop fetching user leaderboard data
+		StopAllCoroutines ();
+		Application.LoadLevel(Application.loadedLevel);
+	}
+
+	public void GotoMainMenu()
+	{
+		//Stop fetching user leaderboard data
+		StopAllCoroutines ();
+
+		//Hide BannerAd
+		AdsController.HideBannerAd ();
+
+		Application.LoadLevel (0);
+	}
+
+	public void OnLeaderboard()
+	{
+		Social.ShowLeaderboardUI ();
+	}
+
+	IEnumerator UpdateScore(string id, string score) 
+	{
+
+		string updateScoreUrl = "http://203.0.113.10/services/game_service" +
+			"/update_user_score.json?" +
+			"key=1234567890" +
+			"&api_id=" + id +
+			"&score=" + score +
+			"&level=4";
+		
+		Debug.Log ("Final URL to update score: " + updateScoreUrl);
+		
+		WWW request = new WWW (updateScoreUrl);
+		yield return request;
+		
+		if (!string.IsNullOrEmpty(request.error)) {
+			Debug.Log ("User score update failed with error: " + request.error);
+		} else {
+			Debug.Log ("User score update status: " + request.text);
+			
+			string fetchDataUrl = "http://203.0.113.10/services/game_service" +
+				"/get_friend_by_score_rank.json?" +
+					"key=1234567890" +
+					"&api_id=" + id +
+					"&level=4";
+			
+			Debug.Log ("Final URL to update score: " + fetchDataUrl);
+			
+			WWW request2 = new WWW (fetchDataUrl);
+			yield return request2;
+			
+			if (!string.IsNullOrEmpty(request2.error)) {
+				Debug.Log ("User score update failed with error: " + request2.error);
+			} else {
+				Dictionary<string, object> data = Json.Deserialize(request2.text) as Dictionary<string, object>;
+				
+				Dictionary<string, object> users = data["data"] as Dictionary<string, object>;
+				
+				if (users is Dictionary<string, object>) {
+					//User can have multiple friend
+					int index;
+					Dictionary<string, object> friends = users ["users"] as Dictionary<string, object>;
+					List<string> facebook_ids = new List<string> ();
+					List<string> friendScore = new List<string> ();
+
+					for (index = 0; index < Mathf.Min(friends.Count, 5); index++) {
+						_userFacebook[index + 1].SetActive(true);
+						
+						Dictionary<string, object> friend = friends["user" + (index+1)] as Dictionary<string, object>;
+						
+						facebook_ids.Add((string) friend["api_id"]);
+						friendScore.Add((string) friend["score"]);
+
+						switch (index+1)
+						{
+						case 1:
+							_user1FacebookRank.text = friend ["rank"].ToString ();
+							_user1FacebookScore.text = (string)friend ["score"];
+							string apiid1 = (string) friend ["api_id"];
+							string fbFriendImageUrl1 = "https://graph.facebook.com/" + apiid1 + "/picture?type=large&redirect=0";
+							WWW fbFriendImageRequest1 = new WWW (fbFriendImageUrl1);
+							yield return fbFriendImageRequest1;
+							if (!string.IsNullOrEmpty (fbFriendImageRequest1.error)) {
+								Debug.Log ("Could not fetch User " + (index+1) + " Image due to: " + fbFriendImageRequest1.error);
+							} else {
+								Dictionary<string, object> fbData1 = Json.Deserialize (fbFriendImageRequest1.text) as Dictionary<string, object>;
+								Dictionary<string, object> fbimageLinkDict1 = fbData1 ["data"] as Dictionary<string, object>;
+								string fbimagelink1 = (string)fbimageLinkDict1 ["url"];
+								WWW fbUserImageReq1 = new WWW (fbimagelink1);
+								yield return fbUserImageReq1;
+								if (!string.IsNullOrEmpty (fbUserImageReq1.error)) {
+									Debug.Log ("Could not get user facebook image: " + fbUserImageReq1.error);
+								} else {
+									_user1FacebookImage.mainTexture = fbUserImageReq1.texture;
+								}
+							}
+
+							break;
+						case 2:
+							_user2FacebookRank.text = friend["rank"].ToString();
+							_user2FacebookScore.text = (string) friend["score"];
+							string apiid2 = (string) friend ["api_id"];
+							string fbFriendImageUrl2 = "https://graph.facebook.com/" + apiid2 + "/picture?type=large&redirect=0";
+							WWW fbFriendImageRequest2 = new WWW (fbFriendImageUrl2);
+							yield return fbFriendImageRequest2;
+							if (!string.IsNullOrEmpty (fbFriendImageRequest2.error)) {
+								Debug.Log ("Could not fetch User " + (index+1) + " Image due to: " + fbFriendImageRequest2.error);
+							} else {
+								Dictionary<string, object> fbData2 = Json.Deserialize (fbFriendImageRequest2.text) as Dictionary<string, object>;
+								Dictionary<string, object> fbimageLinkDict2 = fbData2 ["data"] as Dictionary<string, object>;
+								string fbimagelink2 = (string)fbimageLinkDict2 ["url"];
+								WWW fbUserImageReq2 = new WWW (fbimagelink2);
+								yield return fbUserImageReq2;
+								if (!string.IsNullOrEmpty (fbUserImageReq2.error)) {
+									Debug.Log ("Could not get user facebook image: " + fbUserImageReq2.error);
+								} else {
+									_user2FacebookImage.mainTexture = fbUserImageReq2.texture;
+								}
+							}
+
+							break;
+						case 3:
+							_user3FacebookRank.text = friend["rank"].ToString();
+							_user3FacebookScore.text = (string) friend["score"];
+							string apiid3 = (string) friend ["api_id"];
+							string fbFriendImageUrl3 = "https://graph.facebook.com/" + apiid3 + "/picture?type=large&redirect=0";
+							WWW fbFriendImageRequest3 = new WWW (fbFriendImageUrl3);
+							yield return fbFriendImageRequest3;
+							if (!string.IsNullOrEmpty (fbFriendImageRequest3.error)) {
+								Debug.Log ("Could not fetch User " + (index+1) + " Image due to: " + fbFriendImageRequest3.error);
+							} else {
+								Dictionary<string, object> fbData3 = Json.Deserialize (fbFriendImageRequest3.text) as Dictionary<string, object>;
+								Dictionary<string, object> fbimageLinkDict3 = fbData3 ["data"] as Dictionary<string, object>;
+								string fbimagelink3 = (string)fbimageLinkDict3 ["url"];
+								WWW fbUserImageReq3 = new WWW (fbimagelink3);
+								yield return fbUserImageReq3;
+								if (!string.IsNullOrEmpty (fbUserImageReq3.error)) {
+									Debug.Log ("Could not get user facebook image: " + fbUserImageReq3.error);
+								} else {
+									_user3FacebookImage.mainTexture = fbUserImageReq3.texture;
+								}
+							}
+
+							break;
+							
+						case 4:
+							_user4FacebookRank.text = friend["rank"].ToString();
+							_user4FacebookScore.text = (string) friend["score"];
+							string apiid4 = (string) friend ["api_id"];
+							string fbFriendImageUrl4 = "https://graph.facebook.com/" + apiid4 + "/picture?type=large&redirect=0";
+							WWW fbFriendImageRequest4 = new WWW (fbFriendImageUrl4);
+							yield return fbFriendImageRequest4;
+							if (!string.IsNullOrEmpty (fbFriendImageRequest4.error)) {
+								Debug.Log ("Could not fetch User " + (index+1) + " Image due to: " + fbFriendImageRequest4.error);
+							} else {
+								Dictionary<string, object> fbData4 = Json.Deserialize (fbFriendImageRequest4.text) as Dictionary<string, object>;
+								Dictionary<string, object> fbimageLinkDict4 = fbData4 ["data"] as Dictionary<string, object>;
+								string fbimagelink4 = (string)fbimageLinkDict4 ["url"];
+								WWW fbUserImageReq4 = new WWW (fbimagelink4);
+								yield return fbUserImageReq4;
+								if (!string.IsNullOrEmpty (fbUserImageReq4.error)) {
+									Debug.Log ("Could not get user facebook image: " + fbUserImageReq4.error);
+								} else {
+									_user4FacebookImage.mainTexture = fbUserImageReq4.texture;
+								}
+							}
+							
+							break;
+							
+						case 5:
+							_user5FacebookRank.text = friend["rank"].ToString();
+							_user5FacebookScore.text = (string) friend["score"];
+							string apiid5 = (string) friend ["api_id"];
+							string fbFriendImageUrl5 = "https://graph.facebook.com/" + apiid5 + "/picture?type=large&redirect=0";
+							WWW fbFriendImageRequest5 = new WWW (fbFriendImageUrl5);
+							yield return fbFriendImageRequest5;
+							if (!string.IsNullOrEmpty (fbFriendImageRequest5.error)) {
+								Debug.Log ("Could not fetch User " + (index+1) + " Image due to: " + fbFriendImageRequest5.error);
+							} else {
+								Dictionary<string, object> fbData5 = Json.Deserialize (fbFriendImageRequest5.text) as Dictionary<string, object>;
+								Dictionary<string, object> fbimageLinkDict5 = fbData5 ["data"] as Dictionary<string, object>;
+								string fbimagelink5 = (string)fbimageLinkDict5 ["url"];
+								WWW fbUserImageReq5 = new WWW (fbimagelink5);
+								yield return fbUserImageReq5;
+								if (!string.IsNullOrEmpty (fbUserImageReq5.error)) {
+									Debug.Log ("Could not get user facebook image: " + fbUserImageReq5.error);
+								} else {
+									_user5FacebookImage.mainTexture = fbUserImageReq5.texture;
+								}
+							}
+							
+							break;
+							
+						default:
+							break;
+						}
+					}
+				}
+				
+				//Get user data
+				string userDataUrl = "http://203.0.113.10/services/game_service" +
+					"/get_my_score.json?" +
+						"key=1234567890" +
+						"&api_id=" + id +
+						"&level=4";
+				WWW userDataRequest = new WWW (userDataUrl);
+				yield return userDataRequest;
+				
+				if (!string.IsNullOrEmpty (userDataRequest.error)) {
+					Debug.Log ("Could not fetch user data due to: " + userDataRequest.error);
+				} else {
+					
+					Dictionary<string, object> userRawData = Json.Deserialize(userDataRequest.text) as Dictionary<string, object>;
+					
+					Dictionary<string, object> userData = userRawData["data"] as Dictionary<string, object>;
+					
+					string fbuserrank = userData["rank"].ToString();
+					
+					_userFacebookRank.text = fbuserrank;
+					_userFacebookScore.text = _score.ToString();
+				}
+				
+				//Get Facebook image of user
+				string fbImageUrl = "https://graph.facebook.com/" + id + "/picture?type=large&redirect=0";
+				WWW fbImageUrlrequest = new WWW (fbImageUrl);
+				yield return fbImageUrlrequest;
+				if (!string.IsNullOrEmpty (fbImageUrlrequest.error)) {
+					Debug.Log ("User facebook image failed with error: " + fbImageUrlrequest.error);
+				} else {
+					Dictionary<string, object> fbData = Json.Deserialize (fbImageUrlrequest.text) as Dictionary<string, object>;
+					Dictionary<string, object> fbimageLinkDict = fbData ["data"] as Dictionary<string, object>;
+					string fbimagelink = (string)fbimageLinkDict ["url"];
+					
+					
+					WWW fbUserImageReq = new WWW (fbimagelink);
+					yield return fbUserImageReq;
+					
+					if (!string.IsNullOrEmpty (fbUserImageReq.error)) {
+						Debug.Log ("Could not get user facebook image: " + fbUserImageReq.error);
+					} else {
+						_userFacebookImage.mainTexture = fbUserImageReq.texture;
+					}
+				}
+			} 
+		} 
+	}
+
+    void OnApplicationPause(bool pauseStatus)
+    {
+        Time.timeScale = 1;
+    }
+
+}
