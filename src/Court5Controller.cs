@@ -276,7 +276,7 @@ public class Court5Controller : MonoBehaviour
 				Utils.GetTweenAlphaOfPanel(_resultPanel).enabled = true;
 				Utils.GetTweenAlphaOfPanel(_resultPanel).PlayForward();
 				
-				_labelResultScore.text = "SCORE:" + _score.ToString();
+				_labelResultScore.text = "SCORE: " + _score.ToString();
 				_labelResultHighScore.text = "HIGHSCORE: " + _highScore.ToString();
 				
 				break;

@@ -12,6 +12,7 @@ public class TempleteSingletonAdvertisementManager : TempleteSingletonBase<Templ
 
      void Awake()
     {
+        AdsController.InitializeBannerAd();
     }
 
     #endregion

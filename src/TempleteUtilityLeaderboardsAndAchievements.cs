@@ -55,7 +55,7 @@ public class TempleteUtilityLeaderboardsAndAchievements : MonoBehaviour
         // Available when you authenticate the player 
         if (TempleteUtilityLeaderboardsAndAchievements.IsAuthenticatedPlayerForLeaderboardsAndAchievements())
         {
-            Social.ShowAchievementsUI();
+            Social.ShowLeaderboardUI();
         }
     }
 
