@@ -14,14 +14,18 @@ public static class Game
 	static GameNetwork _network;
 	static readonly HashSet<GameObject> _shot = new HashSet<GameObject>();
 
+	// The network stand-in starts once, and http_proxy points at it before any request.
+	public static void StartNetwork()
+	{
+		if (_network != null) return;
+		_network = new GameNetwork();
+		_network.Start();
+		Environment.SetEnvironmentVariable("http_proxy", _network.Url);
+	}
+
 	public static void Launch()
 	{
-		if (_network == null)
-		{
-			_network = new GameNetwork();
-			_network.Start();
-			Environment.SetEnvironmentVariable("http_proxy", _network.Url);
-		}
+		StartNetwork();
 		UnityPlayer.Levels = Levels.All();
 		_shot.Clear();
 		UnityPlayer.Launch();

@@ -22,6 +22,7 @@ public abstract class GameTest
 		typeof(AdsController).GetField("bannerView", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		AdsController.interstitial = null;
 		Time.timeScale = 1f;
+		Game.StartNetwork();
 	}
 
 	protected static PlayGamesPlatform PlayGames { get { return PlayGamesPlatform.Instance; } }
