@@ -82,7 +82,7 @@ public class CourtTests : GameTest
 		Assert.True(Named("ExtraBall(Clone)").activeSelf);
 		Assert.True(Named("ExtraBall(Clone)").rigidbody.isKinematic);
 
-		ball.SendMessage("OnCollisionEnter", new Collision(Named("Floor").GetComponent<BoxCollider>()));
+		Touch(ball, "Floor");
 		Assert.Equal("3", Text("Score"));
 		Assert.False(Court._ball2.activeSelf);
 	}
@@ -95,7 +95,7 @@ public class CourtTests : GameTest
 		CollisionScript collision = ball.GetComponent<CollisionScript>();
 		foreach (BoxCollider trigger in new[] { collision._collider1, collision._collider3, collision._collider2, collision._collider4 })
 			ball.SendMessage("OnTriggerEnter", trigger);
-		ball.SendMessage("OnCollisionEnter", new Collision(Named("Floor").GetComponent<BoxCollider>()));
+		Touch(ball, "Floor");
 		Assert.Equal("0", Text("Score"));
 		Assert.True(Court._ball2.activeSelf);
 	}
@@ -105,12 +105,12 @@ public class CourtTests : GameTest
 	{
 		EnterCourt(1);
 		GameObject ball = Court._ball3;
-		ball.SendMessage("OnCollisionEnter", new Collision(Named("RimBoard").GetComponent<BoxCollider>()));
+		Touch(ball, "RimBoard");
 		Assert.Equal("HitAtRim", Clip);
-		ball.SendMessage("OnCollisionEnter", new Collision(Named("Rim").GetComponent<BoxCollider>()));
+		Touch(ball, "Rim");
 		Assert.Equal("BallHitAtGround", Clip);
 		Find<AudioSource>().Stop();
-		ball.SendMessage("OnCollisionEnter", new Collision(Named("Floor").GetComponent<BoxCollider>()));
+		Touch(ball, "Floor");
 		Assert.Null(Clip);
 	}
 
@@ -195,7 +195,7 @@ public class CourtTests : GameTest
 		Assert.False(BannerView.Last.IsShowing);
 
 		Do("OnCourt1", "miss", "miss");
-		Court._ball1.SendMessage("OnCollisionEnter", new Collision(Named("Floor").GetComponent<BoxCollider>()));
+		Touch(Court._ball1, "Floor");
 		Assert.False(BannerView.Last.IsShowing);
 		Assert.False(AdsController.interstitial.IsShowing);
 		Do("wait 0.05");

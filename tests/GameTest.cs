@@ -47,6 +47,12 @@ public abstract class GameTest
 
 	protected static string Clip { get { AudioSource source = Find<AudioSource>(); return source.isPlaying ? source.clip.name : null; } }
 
+	// The ball touches the floor, rim or board of that name.
+	protected static void Touch(GameObject ball, string surface)
+	{
+		ball.SendMessage("OnCollisionEnter", new Collision(Named(surface).GetComponent<BoxCollider>()));
+	}
+
 	// The court's controller, whose public fields its scene wires.
 	protected static dynamic Court { get { return Named("Court").GetComponents<MonoBehaviour>()[0]; } }
 

@@ -74,13 +74,19 @@ public class OnlineTests : GameTest
 
 		Do("facebook 63 Cy cy@example.org 64", "score 64 1 9");
 		string proxy = Environment.GetEnvironmentVariable("http_proxy");
+		string upperProxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
 		Environment.SetEnvironmentVariable("http_proxy", null);
+		Environment.SetEnvironmentVariable("HTTP_PROXY", null);
 		try
 		{
 			Game.Launch();
 			Do("OnFacebookConnect", "wait 1.5", "OnCourt1", "goal", "miss", "miss", "miss", "wait 1");
 		}
-		finally { Environment.SetEnvironmentVariable("http_proxy", proxy); }
+		finally
+		{
+			Environment.SetEnvironmentVariable("http_proxy", proxy);
+			Environment.SetEnvironmentVariable("HTTP_PROXY", upperProxy);
+		}
 		Assert.True(Named("Me").activeSelf);
 		Assert.Equal("", Text("MeRank"));
 		Assert.False(Named("Friend1").activeSelf);
