@@ -52,7 +52,7 @@ public static class FB
 		UnityPlayer.Later(() => {
 			_session = DeviceAccount;
 			if (_onHideUnity != null) _onHideUnity(true);
-			callback(_session == null ? new FBResult("", "User cancelled login") : new FBResult("{\"access_token\":\"" + scope.GetHashCode() + "\"}", null));
+			callback(_session == null ? new FBResult("", "User cancelled login") : new FBResult("{\"user_id\":\"" + _session.Id + "\"}", null));
 		});
 	}
 

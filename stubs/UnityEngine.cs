@@ -88,7 +88,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { }
 
 		internal GameObject(string name, bool asset)
@@ -186,8 +185,6 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component { return _gameObject.GetComponent<T>(); }
 		public T GetComponentInChildren<T>() where T : Component { return _gameObject.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 
 		internal virtual Component CloneTo(GameObject owner)
 		{
@@ -314,7 +311,6 @@ namespace UnityEngine
 	{
 		public Collision(Collider collider) { this.collider = collider; }
 		public Collider collider { get; private set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
 	}
 
 	public class Animation : Behaviour
@@ -340,9 +336,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public int width { get; private set; }
-		public int height { get; private set; }
+		public Texture2D(int width, int height) { }
 	}
 
 	public struct Vector3
@@ -355,7 +349,6 @@ namespace UnityEngine
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator *(float d, Vector3 a) { return a * d; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-		public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
 	public struct Quaternion
@@ -471,9 +464,8 @@ namespace UnityEngine
 
 	public static class Handheld
 	{
-		public static AndroidActivityIndicatorStyle activityIndicatorStyle { get; private set; }
 		public static bool activityIndicatorShown { get; private set; }
-		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { activityIndicatorStyle = style; }
+		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
 		public static void StartActivityIndicator() { activityIndicatorShown = true; }
 		public static void StopActivityIndicator() { activityIndicatorShown = false; }
 	}
