@@ -35,11 +35,8 @@ namespace UnityEngine
 		public static Object Instantiate(Object original)
 		{
 			if ((object)original == null) throw new ArgumentException("The thing you want to instantiate is null.");
-			GameObject source = (GameObject)original;
-			GameObject copy = source.CloneTree(null);
-			copy.name = source.name + "(Clone)";
-			if (copy.activeInHierarchy) UnityPlayer.Activate(copy);
-			return copy;
+			Transform source = ((GameObject)original).transform;
+			return Instantiate(original, source.position, source.rotation);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
