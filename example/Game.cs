@@ -1,11 +1,14 @@
 // The game's start: does Unity's part. It starts the network stand-in and points http_proxy at it,
-// launches the menu, then relays each input line as Unity would and prints what the screen shows.
+// launches the menu, then relays each input line as Unity would and prints what the screen shows,
+// what lies over the game and the sounds played.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using GoogleMobileAds.Api;
+using GooglePlayGames;
 using UnityEngine;
 
 public static class Game
@@ -114,6 +117,17 @@ public static class Game
 			UISprite sprite = go.GetComponentInChildren<UISprite>();
 			if (button != null) Console.WriteLine("  button " + go.name + ": " + (sprite != null ? sprite.spriteName : button.normalSprite));
 		}
+		foreach (UITexture texture in UnityPlayer.Objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<UITexture>()).Where(t => t != null && t.enabled))
+			Console.WriteLine("  texture " + texture.name + ": alpha " + texture.alpha.ToString("0.##", CultureInfo.InvariantCulture));
+		List<string> over = new List<string>();
+		if (BannerView.Last != null && BannerView.Last.IsShowing) over.Add("banner ad");
+		if (AdsController.interstitial != null && AdsController.interstitial.IsShowing) over.Add("interstitial ad");
+		if (PlayGamesPlatform.Instance.ShownUI != null) over.Add("Play Games " + PlayGamesPlatform.Instance.ShownUI);
+		PlayGamesPlatform.Instance.ShownUI = null;
+		if (Handheld.activityIndicatorShown) over.Add("activity indicator");
+		if (over.Count > 0) Console.WriteLine("  over the game: " + string.Join(", ", over));
+		if (UnityPlayer.Played.Count > 0) Console.WriteLine("  sounds: " + string.Join(", ", UnityPlayer.Played.Select(c => c.name)));
+		UnityPlayer.Played.Clear();
 	}
 
 	static void Main(string[] args)

@@ -325,7 +325,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool isPlaying;
-		public void Play() { isPlaying = clip != null; }
+		public void Play()
+		{
+			isPlaying = clip != null;
+			if (isPlaying) UnityPlayer.Played.Add(clip);
+		}
 		public void Stop() { isPlaying = false; }
 	}
 
@@ -485,6 +489,8 @@ namespace UnityEngine
 		internal static bool Building;
 
 		public static IEnumerable<GameObject> Objects { get { return _objects.ToList(); } }
+		// The clips the device's speaker played, in order, until whoever listens clears them.
+		public static readonly List<AudioClip> Played = new List<AudioClip>();
 
 		// Starts the game anew: every object ends and level 0 loads.
 		public static void Launch()
