@@ -609,9 +609,11 @@ namespace UnityEngine
 
 		internal static void DestroyComponent(Component c)
 		{
-			if (c is MonoBehaviour mb && mb._awoken && mb.enabled && mb.gameObject.activeInHierarchy)
-				Send(mb, "OnDisable", new object[0]);
-			if (c is MonoBehaviour m) m._routines.Clear();
+			if (c is MonoBehaviour mb)
+			{
+				if (mb._awoken && mb.enabled && mb.gameObject.activeInHierarchy) Send(mb, "OnDisable", new object[0]);
+				mb._routines.Clear();
+			}
 			c.gameObject._components.Remove(c);
 			c._destroyed = true;
 		}
