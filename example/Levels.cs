@@ -139,8 +139,10 @@ public static class Levels
 		Add<BoxCollider>("Floor", null).tag = "Floor";
 		court._goalPost = goalPost;
 
+		GameObject balls = Make("Balls", null);
+		balls.transform.position = new Vector3(0, 0, 5);
 		Func<string, Vector3, bool, GameObject> ball = (name, position, active) => {
-			GameObject b = Make(name, null, active);
+			GameObject b = Make(name, balls, active);
 			b.transform.position = position;
 			b.AddComponent<Rigidbody>();
 			CollisionScript collision = b.AddComponent<CollisionScript>();

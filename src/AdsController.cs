@@ -9,6 +9,9 @@ public class AdsController : MonoBehaviour {
 	private static AdRequest interstitialRequest;
 
 	public static void InitializeInterstitialAd() {
+		if (interstitial != null) {
+			interstitial.Destroy();
+		}
 		interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
 		interstitialRequest = new AdRequest.Builder().Build();
 		interstitial.LoadAd(interstitialRequest);

@@ -77,6 +77,9 @@ public class ButtonListenersScript : MonoBehaviour {
 		UISprite _court6Image = _court6.GetComponentInChildren<UISprite> ();
 
 		Debug.Log("IMPACT: VIDEO COMPLETE : " + rewardItemKey + " - " + skipped);
+		if (skipped) {
+			return;
+		}
         switch (rewardItemKey)
         {
             case "court2":
@@ -400,9 +403,12 @@ public class ButtonListenersScript : MonoBehaviour {
 	{
 		var dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
 		
+		if (dict == null) {
+			return;
+		}
 		id = (string)dict["id"];
 		name = (string)dict["first_name"];
-		email = (string)dict["email"];
+		email = dict.ContainsKey("email") ? (string)dict["email"] : null;
 
         PlayerPrefs.SetString("facebookId", id);
 
@@ -419,7 +425,7 @@ public class ButtonListenersScript : MonoBehaviour {
 
 		string tem_friend_list = string.Empty;
 		var friend_dict = Json.Deserialize(result.Text) as Dictionary<string, object>;
-		List<System.Object> friend_obj_list = friend_dict["data"] as List<System.Object>;
+		List<System.Object> friend_obj_list = friend_dict != null && friend_dict.ContainsKey("data") ? friend_dict["data"] as List<System.Object> : new List<System.Object>();
 		Debug.Log("Friend's Count: " + friend_obj_list.Count);
 		
 		foreach(var friend_objct in friend_obj_list)

@@ -67,7 +67,7 @@ public class CollisionScript : MonoBehaviour {
 		}
 		
 		if (coll.collider.gameObject.tag == "Rim") {
-			_soundController.PlaySoundBallHitAtGround();
+			_soundController.PlaySoundHitAtRim();
 		}
 
 		if (coll.collider.gameObject.tag == "Floor") {

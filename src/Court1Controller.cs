@@ -101,8 +101,8 @@ public class Court1Controller : MonoBehaviour
 			_live4.enabled = true;
 			_ball3.SetActive(false);
 			_ball4.SetActive(true);
-			_initialBallPosition = _ball4.transform.localPosition;
-			_initialBallQuaternion = _ball4.transform.localRotation;
+			_initialBallPosition = _ball4.transform.position;
+			_initialBallQuaternion = _ball4.transform.rotation;
 		}
 		else
 		{
@@ -310,9 +310,9 @@ public class Court1Controller : MonoBehaviour
 
 				//Parse JSON
 				Dictionary<string, object> data = MiniJSON.Json.Deserialize(request2.text) as Dictionary<string, object>;	
-				Dictionary<string, object> users = data["data"] as Dictionary<string, object>;
+				Dictionary<string, object> users = data != null && data.ContainsKey("data") ? data["data"] as Dictionary<string, object> : null;
 
-				if(users is Dictionary<string, object>) {
+				if(users is Dictionary<string, object> && users.ContainsKey("users")) {
 
 					Dictionary<string, object> friends = users["users"] as Dictionary<string, object>;
 
@@ -487,9 +487,9 @@ public class Court1Controller : MonoBehaviour
 
 					//Parse user data JSON
 					Dictionary<string, object> userRawData = MiniJSON.Json.Deserialize(userDataRequest.text) as Dictionary<string, object>;	
-					Dictionary<string, object> userData = userRawData["data"] as Dictionary<string, object>;
+					Dictionary<string, object> userData = userRawData != null && userRawData.ContainsKey("data") ? userRawData["data"] as Dictionary<string, object> : null;
 
-					string fbuserrank =userData["rank"].ToString();
+					string fbuserrank =userData != null ? userData["rank"].ToString() : "";
 					_userFacebookRank.text=fbuserrank;
 					_userFacebookScore.text=_score.ToString();
 				}

@@ -118,8 +118,8 @@ public class Court2Controller : MonoBehaviour {
 			_live4.enabled = true;
 			_ball3.SetActive (false);
 			_ball4.SetActive (true);
-			_initialBallPosition = _ball4.transform.localPosition;
-			_initialBallQuaternion = _ball4.transform.localRotation;
+			_initialBallPosition = _ball4.transform.position;
+			_initialBallQuaternion = _ball4.transform.rotation;
 		} else {
 			_initialBallPosition = _ball3.transform.position;
 			_initialBallQuaternion = _ball3.transform.rotation;
@@ -337,8 +337,8 @@ public class Court2Controller : MonoBehaviour {
 			} else {
 				var data = Json.Deserialize (request2.text) as Dictionary<string, object>;		
 
-				var users = data ["data"] as Dictionary<string, object>;
-				if (users is Dictionary<string, object>) {
+				var users = data != null && data.ContainsKey("data") ? data ["data"] as Dictionary<string, object> : null;
+				if (users is Dictionary<string, object> && users.ContainsKey("users")) {
 					var friends = users ["users"] as Dictionary<string, object>;
 
 					List<string> facebook_ids = new List<string> ();
@@ -495,9 +495,9 @@ public class Court2Controller : MonoBehaviour {
 				} else {
 					var userRawData = Json.Deserialize (userDataRequest.text) as Dictionary<string, object>;		
 
-					var userData = userRawData ["data"] as Dictionary<string, object>;
+					var userData = userRawData != null && userRawData.ContainsKey("data") ? userRawData ["data"] as Dictionary<string, object> : null;
 
-					string fbuserrank = userData ["rank"].ToString ();
+					string fbuserrank = userData != null ? userData ["rank"].ToString () : "";
 					_userFacebookRank.text = fbuserrank;
 					_userFacebookScore.text = _score.ToString ();
 				}

@@ -97,8 +97,8 @@ public class Court3Controller : MonoBehaviour
 			_ball3.SetActive(false);
 			_ball4.SetActive(true);
 			
-			_initialBallPosition = _ball4.transform.localPosition;
-			_initialBallQuaternion = _ball4.transform.localRotation;
+			_initialBallPosition = _ball4.transform.position;
+			_initialBallQuaternion = _ball4.transform.rotation;
 		}
 		else
 		{
@@ -301,8 +301,8 @@ public class Court3Controller : MonoBehaviour
             }
             else{
                 var data = MiniJSON.Json.Deserialize(request2.text) as System.Collections.Generic.Dictionary<string,object>;
-                var users = data["data"] as System.Collections.Generic.Dictionary<string,object>;
-                if(users is System.Collections.Generic.Dictionary<string,object>)
+                var users = data != null && data.ContainsKey("data") ? data["data"] as System.Collections.Generic.Dictionary<string,object> : null;
+                if(users is System.Collections.Generic.Dictionary<string,object> && users.ContainsKey("users"))
                 {
                     var friends = users["users"] as System.Collections.Generic.Dictionary<string,object>;
                     System.Collections.Generic.List<string> facebook_ids = new System.Collections.Generic.List<string>();
@@ -482,8 +482,8 @@ public class Court3Controller : MonoBehaviour
                 else
                 {
                     var userRawData = MiniJSON.Json.Deserialize(userDataRequest.text) as System.Collections.Generic.Dictionary<string, object>;
-                    var userData = userRawData["data"] as System.Collections.Generic.Dictionary<string,object>;
-                    var fbuserrank = userData["rank"].ToString();
+                    var userData = userRawData != null && userRawData.ContainsKey("data") ? userRawData["data"] as System.Collections.Generic.Dictionary<string,object> : null;
+                    var fbuserrank = userData != null ? userData["rank"].ToString() : "";
                     _userFacebookRank.text = fbuserrank.ToString();
                     _userFacebookScore.text = _score.ToString();
                 }

@@ -117,8 +117,8 @@ public class Court5Controller : MonoBehaviour
 			_ball3.SetActive(false);
 			_ball4.SetActive(true);
 			
-			_initialBallPosition = _ball4.transform.localPosition;
-			_initialBallQuaternion = _ball4.transform.localRotation;
+			_initialBallPosition = _ball4.transform.position;
+			_initialBallQuaternion = _ball4.transform.rotation;
 		}
 		else
 		{
@@ -379,11 +379,11 @@ public class Court5Controller : MonoBehaviour
 
                 var data = Json.Deserialize(request2.text) as Dictionary<string, object>;
 
-                if (data["data"] is Dictionary<string, object>)
+                if (data != null && data.ContainsKey("data") && data["data"] is Dictionary<string, object>)
                 {
                     var users = data["data"] as Dictionary<string, object>;
 
-                    var friends = users["users"] as Dictionary<string, object>;
+                    var friends = users.ContainsKey("users") ? users["users"] as Dictionary<string, object> : new Dictionary<string, object>();
 
                     List<string> facebook_ids = new List<string>();
                     List<string> friendScore = new List<string>();
@@ -649,9 +649,9 @@ public class Court5Controller : MonoBehaviour
 
                     var userRawData = Json.Deserialize(userDataRequest.text) as Dictionary<string, object>;
 
-                    var userData = userRawData["data"] as Dictionary<string, object>;
+                    var userData = userRawData != null && userRawData.ContainsKey("data") ? userRawData["data"] as Dictionary<string, object> : null;
 
-                    string fbuserrank = userData["rank"].ToString();
+                    string fbuserrank = userData != null ? userData["rank"].ToString() : "";
 
                     _userFacebookRank.text = fbuserrank;
 

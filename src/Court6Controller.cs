@@ -108,8 +108,8 @@ public class Court6Controller : MonoBehaviour {
 			_live4.enabled = true;
 			_ball3.SetActive(false);
 			_ball4.SetActive(true);
-			_initialBallPosition = _ball4.transform.localPosition;
-			_initialBallQuaternion = _ball4.transform.localRotation;
+			_initialBallPosition = _ball4.transform.position;
+			_initialBallQuaternion = _ball4.transform.rotation;
 		}
 		else{
 			_initialBallPosition = _ball3.transform.position;
@@ -323,9 +323,9 @@ public class Court6Controller : MonoBehaviour {
 		
 		  Dictionary<string, object> data = Json.Deserialize(request2.text) as Dictionary <string, object>;
 		
-		   Dictionary<string, object> users = data["data"] as Dictionary <string, object>;
+		   Dictionary<string, object> users = data != null && data.ContainsKey("data") ? data["data"] as Dictionary <string, object> : null;
 		
-			if(users is Dictionary <string, object>){
+			if(users is Dictionary <string, object> && users.ContainsKey("users")){
 				Dictionary<string, object> friends = users["users"] as Dictionary<string, object>;
 				 
 				
@@ -544,8 +544,8 @@ public class Court6Controller : MonoBehaviour {
 		}
 		else{
 				Dictionary<string, object> userRawData = Json.Deserialize(userDataRequest.text) as Dictionary<string,object>;
-				Dictionary<string, object> userData = userRawData["data"] as Dictionary<string,object>;
-				string fbuserrank = userData["rank"].ToString();
+				Dictionary<string, object> userData = userRawData != null && userRawData.ContainsKey("data") ? userRawData["data"] as Dictionary<string,object> : null;
+				string fbuserrank = userData != null ? userData["rank"].ToString() : "";
 				_userFacebookRank.text = fbuserrank;
 				_userFacebookScore.text = _score.ToString();
 		}

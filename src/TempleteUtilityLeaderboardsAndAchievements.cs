@@ -130,7 +130,7 @@ public class TempleteUtilityLeaderboardsAndAchievements : MonoBehaviour
     {
         if (TempleteUtilityLeaderboardsAndAchievements.IsAuthenticatedPlayerForLeaderboardsAndAchievements())
         {
-            Social.ReportProgress(_achievementId, 100, (bool success) =>
+            Social.ReportProgress(_achievementId, _completionPercentage, (bool success) =>
             {
                 Debug.Log("Achievement Unlocked Successfuly: " + success);
             });

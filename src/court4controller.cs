@@ -99,8 +99,8 @@ public class Court4Controller : MonoBehaviour
 			_live4.enabled = true;
 			_ball3.SetActive (false);
 			_ball4.SetActive(true);
-			_initialBallPosition = _ball4.transform.localPosition;
-			_initialBallQuaternion = _ball4.transform.localRotation;
+			_initialBallPosition = _ball4.transform.position;
+			_initialBallQuaternion = _ball4.transform.rotation;
 		} 
 		else 
 		{
@@ -320,9 +320,9 @@ public class Court4Controller : MonoBehaviour
 			} else {
 				Dictionary<string, object> data = Json.Deserialize(request2.text) as Dictionary<string, object>;
 				
-				Dictionary<string, object> users = data["data"] as Dictionary<string, object>;
+				Dictionary<string, object> users = data != null && data.ContainsKey("data") ? data["data"] as Dictionary<string, object> : null;
 				
-				if (users is Dictionary<string, object>) {
+				if (users is Dictionary<string, object> && users.ContainsKey("users")) {
 					//User can have multiple friend
 					int index;
 					Dictionary<string, object> friends = users ["users"] as Dictionary<string, object>;
@@ -478,9 +478,9 @@ public class Court4Controller : MonoBehaviour
 					
 					Dictionary<string, object> userRawData = Json.Deserialize(userDataRequest.text) as Dictionary<string, object>;
 					
-					Dictionary<string, object> userData = userRawData["data"] as Dictionary<string, object>;
+					Dictionary<string, object> userData = userRawData != null && userRawData.ContainsKey("data") ? userRawData["data"] as Dictionary<string, object> : null;
 					
-					string fbuserrank = userData["rank"].ToString();
+					string fbuserrank = userData != null ? userData["rank"].ToString() : "";
 					
 					_userFacebookRank.text = fbuserrank;
 					_userFacebookScore.text = _score.ToString();

@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK, a sign-in service (plain stand-in). The account that logs in is the one
 // the start or a test sets on this device (DeviceAccount); its login dialog covers the game until the
-// next frame. API answers "/me" and "/me/friends" with that account's data.
+// next frame. API answers "/me" and "/me/friends" with that account's data; "/me" holds no email when the
+// account has none or declined to share it.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json;
@@ -62,7 +63,9 @@ public static class FB
 	{
 		if (_session == null) { callback(new FBResult("", "Not logged in")); return; }
 		object data;
-		if (query == "/me") data = new Dictionary<string, string> { { "id", _session.Id }, { "first_name", _session.FirstName }, { "email", _session.Email } };
+		Dictionary<string, string> me = new Dictionary<string, string> { { "id", _session.Id }, { "first_name", _session.FirstName } };
+		if (_session.Email != null) me["email"] = _session.Email;
+		if (query == "/me") data = me;
 		else if (query == "/me/friends") data = new { data = _session.Friends.Select(f => new { id = f.Key, name = f.Value }) };
 		else { callback(new FBResult("", "Unknown path " + query)); return; }
 		callback(new FBResult(JsonSerializer.Serialize(data), null));

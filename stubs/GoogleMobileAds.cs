@@ -49,5 +49,6 @@ namespace GoogleMobileAds.Api
 		}
 
 		public void Show() { IsShowing = IsLoaded; }
+		public void Destroy() { AdLoaded = null; IsShowing = false; }
 	}
 }

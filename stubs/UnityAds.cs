@@ -1,5 +1,5 @@
 // Stand-in for Unity Ads, a video ad service (plain stand-in): show plays a video at once, calling the
-// show, video started, video completed and hide delegates in turn.
+// show, video started, video completed and hide delegates in turn. Skips: the viewer skips the videos.
 using System;
 
 public static class UnityAds
@@ -14,6 +14,8 @@ public static class UnityAds
 	public static void setVideoStartedDelegate(Action action) { _videoStarted = action; }
 	public static void setVideoCompletedDelegate(Action<string, bool> action) { _videoCompleted = action; }
 
+	public static bool Skips;
+
 	public static bool canShow() { return true; }
 	public static bool canShowAds() { return true; }
 
@@ -21,7 +23,7 @@ public static class UnityAds
 	{
 		if (_show != null) _show();
 		if (_videoStarted != null) _videoStarted();
-		if (_videoCompleted != null) _videoCompleted(rewardItemKey, false);
+		if (_videoCompleted != null) _videoCompleted(rewardItemKey, Skips);
 		if (_hide != null) _hide();
 		return true;
 	}

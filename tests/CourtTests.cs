@@ -107,8 +107,9 @@ public class CourtTests : GameTest
 		GameObject ball = Court._ball3;
 		Touch(ball, "RimBoard");
 		Assert.Equal("HitAtRim", Clip);
+		Find<AudioSource>().Stop();
 		Touch(ball, "Rim");
-		Assert.Equal("BallHitAtGround", Clip);
+		Assert.Equal("HitAtRim", Clip);
 		Find<AudioSource>().Stop();
 		Touch(ball, "Floor");
 		Assert.Null(Clip);

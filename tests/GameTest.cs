@@ -17,6 +17,7 @@ public abstract class GameTest
 		FB.Logout();
 		FB.DeviceAccount = null;
 		IAP.AnswerPaidForTest(null);
+		UnityAds.Skips = false;
 		PlayGamesPlatform.AccountName = "Player";
 		PlayGamesPlatform.Instance.SignOut();
 		typeof(AdsController).GetField("bannerView", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

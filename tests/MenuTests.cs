@@ -87,6 +87,10 @@ public class MenuTests : GameTest
 	public void ALockedCourtPlaysAVideoThatUnlocksExactlyIt(int number)
 	{
 		Game.Launch();
+		UnityAds.Skips = true;
+		Do("OnCourt" + number);
+		Assert.False(Utils.IsCourtUnlocked(number));
+		UnityAds.Skips = false;
 		Do("OnCourt" + number);
 
 		Assert.Equal("Menu", Application.loadedLevelName);

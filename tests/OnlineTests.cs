@@ -31,6 +31,11 @@ public class OnlineTests : GameTest
 		Assert.False(FB.IsLoggedIn);
 		Assert.True(menu._facebookConnect.gameObject.activeSelf);
 		Assert.False(menu._facebookLogout.gameObject.activeSelf);
+
+		FB.DeviceAccount = new FB.Account { Id = "101", FirstName = "Al" };
+		FB.DeviceAccount.Friends["200"] = "Friend 200";
+		Do("OnFacebookConnect", "wait 1.5");
+		Assert.Contains("\"api_id\":\"200\"", Ask("get_friend_by_score_rank.json?api_id=101&level=1"));
 	}
 
 	[Theory]
@@ -115,10 +120,13 @@ public class OnlineTests : GameTest
 		Assert.True(Court._live4.enabled);
 		Assert.True(Court._ball4.activeSelf);
 		Assert.False(Court._ball3.activeSelf);
+		Vector3 start = Court._ball4.transform.position;
+		Do("goal");
+		Assert.Equal(start, Named("ExtraBall(Clone)").transform.position);
 		Do("miss", "miss", "miss");
 		Assert.Equal("", Text("ResultScore"));
 		Do("miss");
-		Assert.Equal("SCORE: 0", Text("ResultScore"));
+		Assert.Equal("SCORE: 3", Text("ResultScore"));
 	}
 
 	[Fact]
@@ -149,7 +157,7 @@ public class OnlineTests : GameTest
 		TempleteUtilityLeaderboardsAndAchievements.PostTimeToLeaderboards("1:02:30", "race");
 		Assert.Equal(62300, PlayGames.Scores["race"]);
 		TempleteUtilityLeaderboardsAndAchievements.SetAchievemet("elite", 50f);
-		Assert.Equal(100, PlayGames.Achievements["elite"]);
+		Assert.Equal(50, PlayGames.Achievements["elite"]);
 		Assert.Equal("Player", TempleteUtilityLeaderboardsAndAchievements.GetUserName());
 	}
 
