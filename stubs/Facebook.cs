@@ -63,9 +63,12 @@ public static class FB
 	{
 		if (_session == null) { callback(new FBResult("", "Not logged in")); return; }
 		object data;
-		Dictionary<string, string> me = new Dictionary<string, string> { { "id", _session.Id }, { "first_name", _session.FirstName } };
-		if (_session.Email != null) me["email"] = _session.Email;
-		if (query == "/me") data = me;
+		if (query == "/me")
+		{
+			Dictionary<string, string> me = new Dictionary<string, string> { { "id", _session.Id }, { "first_name", _session.FirstName } };
+			if (_session.Email != null) me["email"] = _session.Email;
+			data = me;
+		}
 		else if (query == "/me/friends") data = new { data = _session.Friends.Select(f => new { id = f.Key, name = f.Value }) };
 		else { callback(new FBResult("", "Unknown path " + query)); return; }
 		callback(new FBResult(JsonSerializer.Serialize(data), null));
