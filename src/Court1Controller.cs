@@ -252,12 +252,12 @@ public class Court1Controller : MonoBehaviour
 	void MoveRimForward()
 	{
 		_isGoalPostAtBack = true;
-		iTween.MoveTo(_goalPost, iTween.Hash("time", 10.0f, "delay", 10.0f, "z", 32, "easetype", "linear", "onstarttarget", gameObject, "onstart", "TurnOffGoalPostBackCheck", "oncompletetarget", gameObject, "oncomplete", "MoveRimBackward"));
+		iTween.MoveTo(_goalPost, iTween.Hash("time", Constants.DURATION_GOAL_POST_ANIMATION, "delay", Constants.DELAY_GOAL_POST_ANIMATION, "z", 32, "easetype", "linear", "onstarttarget", gameObject, "onstart", "TurnOffGoalPostBackCheck", "oncompletetarget", gameObject, "oncomplete", "MoveRimBackward"));
 	}
 	
 	void MoveRimBackward()
 	{
-		iTween.MoveTo(_goalPost, iTween.Hash("time", 10.0f, "delay", 10.0f, "z", rimStartPositionZ, "easetype", "linear", "oncompletetarget", gameObject, "oncomplete", "MoveRimForward"));
+		iTween.MoveTo(_goalPost, iTween.Hash("time", Constants.DURATION_GOAL_POST_ANIMATION, "delay", Constants.DELAY_GOAL_POST_ANIMATION, "z", rimStartPositionZ, "easetype", "linear", "oncompletetarget", gameObject, "oncomplete", "MoveRimForward"));
 	}
 	
 	void TurnOffGoalPostBackCheck()

@@ -263,8 +263,8 @@ public class Court2Controller : MonoBehaviour {
 	private void MoveRimForward ()
 	{
 		_isGoalPostAtBack = true;
-		iTween.MoveTo (_goalPost, iTween.Hash ("time", 10f,
-			"delay", 10f,
+		iTween.MoveTo (_goalPost, iTween.Hash ("time", Constants.DURATION_GOAL_POST_ANIMATION,
+			"delay", Constants.DELAY_GOAL_POST_ANIMATION,
 			"z", 32,
 			"easetype", "linear",
 			"onstarttarget", this.gameObject,
@@ -275,8 +275,8 @@ public class Court2Controller : MonoBehaviour {
 
 	private void MoveRimBackward ()
 	{
-		iTween.MoveTo (_goalPost, iTween.Hash ("time", 10f,
-			"delay", 10f,
+		iTween.MoveTo (_goalPost, iTween.Hash ("time", Constants.DURATION_GOAL_POST_ANIMATION,
+			"delay", Constants.DELAY_GOAL_POST_ANIMATION,
 			"z", rimStartPositionZ,
 			"easetype", "linear",
 			"oncompletetarget", this.gameObject,

@@ -237,7 +237,7 @@ public class Court3Controller : MonoBehaviour
         
 		_isGoalPostAtBack = true;
 		
-		iTween.MoveTo(_goalPost, iTween.Hash("time", 10.0f, "delay", 10.0f, "z", 32, 
+		iTween.MoveTo(_goalPost, iTween.Hash("time", Constants.DURATION_GOAL_POST_ANIMATION, "delay", Constants.DELAY_GOAL_POST_ANIMATION, "z", 32, 
 			"easetype", "linear",
 			"onstarttarget",gameObject,
 			"onstart","TurnOffGoalPostBackCheck",
@@ -248,7 +248,7 @@ public class Court3Controller : MonoBehaviour
 	
 	void MoveRimBackward()
 	{
-		iTween.MoveTo(_goalPost, iTween.Hash("time", 10.0f, "delay", 10.0f, "z", rimStartPositionZ, 
+		iTween.MoveTo(_goalPost, iTween.Hash("time", Constants.DURATION_GOAL_POST_ANIMATION, "delay", Constants.DELAY_GOAL_POST_ANIMATION, "z", rimStartPositionZ, 
 			"easetype", "linear",
 			"oncompletetarget", gameObject,
 			"oncomplete","MoveRimForward"

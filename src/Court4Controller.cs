@@ -245,14 +245,14 @@ public class Court4Controller : MonoBehaviour
 	void MoveRimForward()
 	{
 		_isGoalPostAtBack = true;
-		iTween.MoveTo(_goalPost, iTween.Hash ("time", 10.0f, "delay", 10.0f, "z", 32, "easetype", "linear",
+		iTween.MoveTo(_goalPost, iTween.Hash ("time", Constants.DURATION_GOAL_POST_ANIMATION, "delay", Constants.DELAY_GOAL_POST_ANIMATION, "z", 32, "easetype", "linear",
 		                                      "onstarttarget", this.gameObject, "onstart", "TurnOffGoalPostBackCheck",
 		                                      "oncompletetarget", this.gameObject, "oncomplete", "MoveRimBackward"));
 	}
 
 	void MoveRimBackward()
 	{
-		iTween.MoveTo(_goalPost, iTween.Hash ("time", 10.0f, "delay", 10.0f, "z", rimStartPositionZ, "easetype", "linear",
+		iTween.MoveTo(_goalPost, iTween.Hash ("time", Constants.DURATION_GOAL_POST_ANIMATION, "delay", Constants.DELAY_GOAL_POST_ANIMATION, "z", rimStartPositionZ, "easetype", "linear",
 		                                      "oncompletetarget", this.gameObject, "oncomplete", "MoveRimForward"));
 	}
 

@@ -289,8 +289,8 @@ public class Court5Controller : MonoBehaviour
 		_isGoalPostAtBack = true;
 		
 		iTween.MoveTo(_goalPost, 
-						iTween.Hash("time", 10f, 
-						"delay", 10f, 
+						iTween.Hash("time", Constants.DURATION_GOAL_POST_ANIMATION, 
+						"delay", Constants.DELAY_GOAL_POST_ANIMATION, 
 						"z", 32,
 						"easetype", "linear", 
 						"onstarttarget", gameObject, 
@@ -302,8 +302,8 @@ public class Court5Controller : MonoBehaviour
 	void MoveRimBackward()
 	{
 		iTween.MoveTo(_goalPost, 
-						iTween.Hash("time", 10f, 
-						"delay", 10f, 
+						iTween.Hash("time", Constants.DURATION_GOAL_POST_ANIMATION, 
+						"delay", Constants.DELAY_GOAL_POST_ANIMATION, 
 						"z", rimStartPositionZ,
 						"easetype", "linear", 
 						"oncompletetarget", gameObject, 

@@ -259,12 +259,12 @@ public class Court6Controller : MonoBehaviour {
 	
 	void MoveRimForward(){
 		_isGoalPostAtBack = true;
-		iTween.MoveTo(_goalPost, iTween.Hash("time", 10f, "delay", 10f,"z", 32,"easetype", "linear","onstarttarget", this.gameObject,"onstart", "TurnOffGoalPostBackCheck","oncompletetarget",this.gameObject, "oncomplete", "MoveRimBackward"));
+		iTween.MoveTo(_goalPost, iTween.Hash("time", Constants.DURATION_GOAL_POST_ANIMATION, "delay", Constants.DELAY_GOAL_POST_ANIMATION,"z", 32,"easetype", "linear","onstarttarget", this.gameObject,"onstart", "TurnOffGoalPostBackCheck","oncompletetarget",this.gameObject, "oncomplete", "MoveRimBackward"));
 	}
 	
 	
 	void MoveRimBackward(){
-		iTween.MoveTo(_goalPost, iTween.Hash("time",10f,"delay",10f,"z", rimStartPositionZ, "easetype", "linear","oncompletetarget",this.gameObject, "oncomplete", "MoveRimForward"));
+		iTween.MoveTo(_goalPost, iTween.Hash("time",Constants.DURATION_GOAL_POST_ANIMATION,"delay",Constants.DELAY_GOAL_POST_ANIMATION,"z", rimStartPositionZ, "easetype", "linear","oncompletetarget",this.gameObject, "oncomplete", "MoveRimForward"));
 	}
 	
 	void TurnOffGoalPostBackCheck(){
