@@ -83,9 +83,9 @@ public class Court3Controller : MonoBehaviour
 		
 		string levelName = Application.loadedLevelName;
 		char lastChar = levelName[levelName.Length-1];
-		string s = lastChar.ToString();	
+		string courtNumber = lastChar.ToString();	
 		
-		_highScore = Utils.GetHighScore(s);
+		_highScore = Utils.GetHighScore(courtNumber);
 		
 		_labelScore.text = _score.ToString();
 		_labelHighScore.text = _highScore.ToString();
@@ -213,8 +213,8 @@ public class Court3Controller : MonoBehaviour
 					//new highscore
 					string levelName = Application.loadedLevelName;
 					char lastChar = levelName[levelName.Length-1];
-					string s = lastChar.ToString();					
-					Utils.SetHighScore(_score, s);
+					string courtNumber = lastChar.ToString();					
+					Utils.SetHighScore(_score, courtNumber);
 					_labelHighScore.text = _score.ToString();
 					_highScore = _score;
 					_soundController.PlaySoundHighScore();

@@ -135,31 +135,31 @@ public class Court4Controller : MonoBehaviour
 
 			switch (_lives) {
 			case 4:
-				GameObject temp00 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
-				temp00.SetActive (true);
-				temp00.GetComponent<Rigidbody> ().isKinematic = true;
+				GameObject ball4 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
+				ball4.SetActive (true);
+				ball4.GetComponent<Rigidbody> ().isKinematic = true;
 				break;
 			case 3:
-				GameObject temp0 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
-				temp0.SetActive (true);
-				temp0.GetComponent<Rigidbody> ().isKinematic = true;
+				GameObject ball3 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
+				ball3.SetActive (true);
+				ball3.GetComponent<Rigidbody> ().isKinematic = true;
 				break;
 			case 2:
-				GameObject temp1 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
-				temp1.SetActive (true);
-				temp1.GetComponent<Rigidbody> ().isKinematic = true;
+				GameObject ball2 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
+				ball2.SetActive (true);
+				ball2.GetComponent<Rigidbody> ().isKinematic = true;
 				break;
 
 			case 1:
-				GameObject temp2 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
-				temp2.SetActive (true);
-				temp2.GetComponent<Rigidbody> ().isKinematic = true;
+				GameObject ball1 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
+				ball1.SetActive (true);
+				ball1.GetComponent<Rigidbody> ().isKinematic = true;
 				break;
 
 			case 0:
-				GameObject temp3 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
-				temp3.SetActive (true);
-				temp3.GetComponent<Rigidbody> ().isKinematic = true;
+				GameObject ball0 = (GameObject)Instantiate (_extraBall, _initialBallPosition, _initialBallQuaternion);
+				ball0.SetActive (true);
+				ball0.GetComponent<Rigidbody> ().isKinematic = true;
 				break;
 			}
 		}

@@ -98,9 +98,9 @@ public class Court5Controller : MonoBehaviour
 		//++++++ set highscore
 		string levelName = Application.loadedLevelName;
 		char lastChar = levelName[levelName.Length - 1];
-		string stringLevelName = lastChar.ToString();
+		string courtNumber = lastChar.ToString();
 		
-		_highScore = Utils.GetHighScore(stringLevelName);
+		_highScore = Utils.GetHighScore(courtNumber);
 		
 		_labelScore.text = _score.ToString();
 		_labelHighScore.text = _highScore.ToString();
@@ -261,9 +261,9 @@ public class Court5Controller : MonoBehaviour
 				{
 					string levelName = Application.loadedLevelName;
 					char lastChar = levelName[levelName.Length - 1];
-					string stringLevelName = lastChar.ToString();
+					string courtNumber = lastChar.ToString();
 					
-					Utils.SetHighScore(_score, stringLevelName);
+					Utils.SetHighScore(_score, courtNumber);
 					_labelHighScore.text = _score.ToString();
 					_highScore = _score;
 					

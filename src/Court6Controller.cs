@@ -97,9 +97,9 @@ public class Court6Controller : MonoBehaviour {
 
 		string levelName = Application.loadedLevelName;
 		char ch = levelName[levelName.Length-1];
-		string stringValue = ch.ToString();
+		string courtNumber = ch.ToString();
 		
-		 _highScore = Utils.GetHighScore(stringValue);
+		 _highScore = Utils.GetHighScore(courtNumber);
 		_labelScore.text = _score.ToString(); 
 		_labelHighScore.text = _highScore.ToString();
 		
@@ -232,8 +232,8 @@ public class Court6Controller : MonoBehaviour {
 				if(_score>_highScore){
 					string levelName = Application.loadedLevelName;
 					char ch = levelName[levelName.Length-1];
-					string stringValue = ch.ToString();
-					Utils.SetHighScore(_score,stringValue);
+					string courtNumber = ch.ToString();
+					Utils.SetHighScore(_score,courtNumber);
 					_labelHighScore.text = _score.ToString();
 					_highScore = _score;
 					
