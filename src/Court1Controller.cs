@@ -317,7 +317,7 @@ public class Court1Controller : MonoBehaviour
 					Dictionary<string, object> friends = users["users"] as Dictionary<string, object>;
 
 					List<string> facebook_ids = new List<string>();
-					List<string> friendScore = new List<string>();;
+					List<string> friendScore = new List<string>();
 					for (int m = 0;m<Mathf.Min(friends.Count,5);m++) {
 						
 						_userFacebook[m+1].SetActive(true);

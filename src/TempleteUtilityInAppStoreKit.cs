@@ -86,8 +86,8 @@ public class TempleteUtilityInAppStoreKit : MonoBehaviour
     public static void InAppSuccess(string returnMessage)
     {
         // Enable The eventReceiverMask In the UICamera of your screen
-        UICamera uiCamne = FindObjectOfType<UICamera>();
-        uiCamne.eventReceiverMask = (1 << LayerMask.NameToLayer("NGUI"));
+        UICamera uiCamera = FindObjectOfType<UICamera>();
+        uiCamera.eventReceiverMask = (1 << LayerMask.NameToLayer("NGUI"));
 
         // Call this function after :  successful purchase 
         Handheld.StopActivityIndicator();
@@ -105,8 +105,8 @@ public class TempleteUtilityInAppStoreKit : MonoBehaviour
     public static void InAppFailure(string returnMessage)
     {
         // Enable The eventReceiverMask In the UICamera of your screen
-        UICamera uiCamne = FindObjectOfType<UICamera>();
-        uiCamne.eventReceiverMask = (1 << LayerMask.NameToLayer("NGUI"));
+        UICamera uiCamera = FindObjectOfType<UICamera>();
+        uiCamera.eventReceiverMask = (1 << LayerMask.NameToLayer("NGUI"));
 
         Handheld.StopActivityIndicator();
 
@@ -121,8 +121,8 @@ public class TempleteUtilityInAppStoreKit : MonoBehaviour
     public static void purchaseCancelled(string error)
     {
         // Enable The eventReceiverMask In the UICamera of your screen
-        UICamera uiCamne = FindObjectOfType<UICamera>();
-        uiCamne.eventReceiverMask = (1 << LayerMask.NameToLayer("NGUI"));
+        UICamera uiCamera = FindObjectOfType<UICamera>();
+        uiCamera.eventReceiverMask = (1 << LayerMask.NameToLayer("NGUI"));
 
         Handheld.StopActivityIndicator();
     }

@@ -82,8 +82,7 @@ public class TempleteUtilityLeaderboardsAndAchievements : MonoBehaviour
     public static void PostTimeToLeaderboards(string _totalTime , string _leaderBoardId)
     {
         // Available when you authenticate the player 
-        string[] _time = new string[3];
-        _time = _totalTime.Split(':');
+        string[] _time = _totalTime.Split(':');
         
         int minutes = int.Parse(_time[0].Trim());
         int seconds = int.Parse(_time[1].Trim());

@@ -58,8 +58,8 @@ public class Utils : MonoBehaviour {
 	
 	public static bool GetSoundStatus()
 	{
-		string musicStatus = PlayerPrefs.GetString("soundStatus");
-		if (musicStatus == "Off")
+		string soundStatus = PlayerPrefs.GetString("soundStatus");
+		if (soundStatus == "Off")
 		{
 			return false;
 		}
